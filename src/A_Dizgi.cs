@@ -11,7 +11,7 @@ public struct A_Dizgi
 			// Any language other than Turkish falls back to English.
 			switch(A_Language.language)
 			{
-				case A_Language.Language.Turkish: return tr;
+				case A_Language.Language.TURKISH: return tr;
 				default: return eng;
 			}
 		}

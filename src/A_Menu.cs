@@ -146,7 +146,7 @@ public class A_Menu : A_UiBase
         // All main-menu buttons are scaled to 80 percent of the reference size; width follows
         // height to keep aspect ratio.
         float width = X(706, true) * fFactor, x = X(200, true), y = Y(183) * fFactor, spaceBetweenButtons = Y(4) * fFactor;
-        Rect rectButton = new Rect(Screen.width - width - x, Y(330), width, y);
+        Rect rectButton = new Rect(Screen.width - width - x, Y(180), width, y);
         gsButton.fontSize = (int)(y * 0.45f);
 
 		if(GUI.Button(rectButton, dzgPlay.s, gsButton))
@@ -169,6 +169,13 @@ public class A_Menu : A_UiBase
 
 		rectButton.y += y + spaceBetweenButtons;
 		if(DrawButton(rectButton, Pages.PAGE_CREDITS, dzgCredits.s))
+		{
+            A_AdManager.HideAd();
+            return;
+        }
+
+		rectButton.y += y + spaceBetweenButtons;
+		if(DrawButton(rectButton, Pages.PAGE_SUPPORT, dzgSupport.s))
 		{
             A_AdManager.HideAd();
             return;

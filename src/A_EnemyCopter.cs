@@ -105,6 +105,8 @@ public class A_EnemyCopter : A_BaseFlyingObject
 
 	private void LockStateUnlessDaze(float fTime)
 	{
+		bIsStateLocked = true;
+		Invoke("UnlockState", fTime);
 	}
 
 	private bool bIsStateLocked;

@@ -48,6 +48,8 @@ public class A_TimeManipulation : MonoBehaviour
         {
             if (gm.AreImageEffectsUsable())
                 cameraScreenOverlay.enabled = false;
+            else
+                hud.ChangeFrozenTimeScreenIntensity(0);
         }
         else
         {

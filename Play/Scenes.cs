@@ -136,7 +136,7 @@ public static class Scenes
 		player.a_camera = a_camera;
 		player.shining = Shining(go);
 		player.trail = Child(go, "Trail").AddComponent<MeleeWeaponTrail>();
-		player.asHit = Sound(go, Clip("acHit"));
+		player.asHit = Sound(go, Clip("acPlayerHit"));
 		player.weight = Weight<A_Weight>("Weight", go, gm, true, true);
 		return player;
 	}

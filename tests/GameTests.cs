@@ -177,7 +177,7 @@ public class GameTests : SceneTest
 			foreach (A_BackgroundLayer layer in Find<A_BackgroundScrollManager>().backgroundLayers)
 			{
 				Bounds a = layer.A.bounds, b = layer.B.bounds;
-				Assert.True(a.min.x <= -16 && a.max.x >= b.min.x - 0.001f && b.max.x >= 16);
+				Assert.True(a.center.x - a.size.x / 2 <= -16 && a.max.x >= b.center.x - b.size.x / 2 - 0.001f && b.max.x >= 16);
 			}
 		}
 		Assert.True(bWrapped);

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		string sName;
 		public virtual string name { get { return sName; } set { sName = value; } }
-		public override string ToString() { return name; }
 		internal Object Copy() { return (Object)MemberwiseClone(); }
 
 		/// <summary>Copies the object with its children and components; references inside the

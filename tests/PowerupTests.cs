@@ -90,10 +90,15 @@ public class PowerupTests : SceneTest
 	}
 
 	[Fact]
-	public void APowerupNobodyTakesBreaksOnTheGround()
+	public void APowerupDropsEveryThirtySecondsAtItsOddsAndOneNobodyTakesBreaksOnTheGround()
 	{
 		Do("press 960 480", "move 0 480", "release", "key Alpha3", "wait 3");
 		Assert.Contains("Sound acBroken", Printed);
 		Assert.False(gm.powerupManager.IsTherePowerUpOnScreen());
+
+		gm.powerupManager.iPowerupCreationProbability = 100;
+		Do("wait 27.1");
+		Assert.Contains("so we will create powerup", Printed);
+		Assert.True(gm.powerupManager.IsTherePowerUpOnScreen());
 	}
 }

@@ -2,6 +2,7 @@
 // mode GUI. Nothing is drawn or played: the GUI keeps what its last pass drew, and a sound that
 // plays prints its clip's name.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,15 +10,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in Engine.objects)
-					if (Engine.Runs(go) && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
-				return null;
-			}
-		}
+		public static Camera main { get { return Engine.Running<Camera>().FirstOrDefault(); } }
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			Vector3 p = transform.position;

@@ -10,10 +10,6 @@ namespace UnityEngine
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-		static IEnumerable<T> Running<T>() where T : Component
-		{
-			return Engine.objects.Where(Engine.Runs).Select(go => go.GetComponent<T>()).Where(c => c != null).ToList();
-		}
 		static bool IsLive(Collider2D c) { return c.enabled && Engine.Runs(c.gameObject); }
 		static bool IsDynamic(Collider2D c) { Rigidbody2D body = c.rigidbody2D; return body != null && !body.isKinematic; }
 
@@ -21,7 +17,7 @@ namespace UnityEngine
 		/// position; then overlapping pairs get their messages.</summary>
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody2D body in Running<Rigidbody2D>())
+			foreach (Rigidbody2D body in Engine.Running<Rigidbody2D>())
 			{
 				if (!body.isKinematic && !body.bSleeping)
 				{
@@ -41,7 +37,7 @@ namespace UnityEngine
 
 		static void SendContacts()
 		{
-			List<Collider2D> colliders = Running<Collider2D>().Where(c => c.enabled).ToList();
+			List<Collider2D> colliders = Engine.Running<Collider2D>().Where(c => c.enabled).ToList();
 			List<(Collider2D a, Collider2D b, Vector2 p)> pairs = new List<(Collider2D, Collider2D, Vector2)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)

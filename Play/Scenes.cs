@@ -65,8 +65,8 @@ public static class Scenes
 	static GUIStyle Style(string name)
 	{
 		GUIStyle style = new GUIStyle();
-		style.normal.background = name == null ? null : Tex(name);
-		style.hover.background = name == null ? null : Tex(name + "Hover");
+		style.normal.background = Tex(name);
+		style.hover.background = Tex(name + "Hover");
 		return style;
 	}
 
@@ -155,8 +155,8 @@ public static class Scenes
 		menu.texCreditsEng = Tex("texCreditsEng");
 		menu.texCreditsTr = Tex("texCreditsTr");
 		menu.texSupport = Tex("texSupport");
-		menu.gs = Style(null);
-		menu.gsButton = Style(null);
+		menu.gs = new GUIStyle();
+		menu.gsButton = new GUIStyle();
 		menu.gsLangEnglish = Style("gsLangEnglish");
 		menu.gsLangTurkish = Style("gsLangTurkish");
 		menu.gsVeltatecWebsiteButton = Style("gsVeltatecWebsiteButton");
@@ -278,7 +278,7 @@ public static class Scenes
 		A_HUD hud = timeManipulation.hud = Make("HUD").AddComponent<A_HUD>();
 		hud.gm = gm;
 		hud.texFrozenTime = Tex("texFrozenTime");
-		hud.gs = Style(null);
+		hud.gs = new GUIStyle();
 
 		A_BackgroundScrollManager background = Make("Background").AddComponent<A_BackgroundScrollManager>();
 		background.gm = gm;

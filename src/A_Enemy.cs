@@ -132,6 +132,9 @@ public class A_Enemy : A_BaseFlyingObject
 			return;
 		}
 
+		if (bIsDead)
+			return;
+
 		if (!bIsSilent)
 		{
 			PlayHitSound(fHitMagnitude);

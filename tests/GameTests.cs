@@ -62,6 +62,12 @@ public class GameTests : SceneTest
 		Do("wait 0.05");
 		Assert.True(enemy.bIsDead && enemy.hitParticle.isPlaying);
 		Assert.Equal(10, gm.iScore);
+		// Struck again on its way down, a dead minion scores no more.
+		enemy.transform.position = player.weight.transform.position + Vector3.up * 3;
+		Do("wait 0.05");
+		enemy.transform.position = player.weight.transform.position;
+		Do("wait 0.05");
+		Assert.Equal(10, gm.iScore);
 		Do("wait 2.5");
 		Assert.False(enemy.gameObject.activeSelf);
 

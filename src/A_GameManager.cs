@@ -205,7 +205,6 @@ public class A_GameManager : MonoBehaviour
 
 	public void TieBonusWeight(bool bForPlayer, float fActiveTime)
 	{
-		weightsDouble.gameObject.SetActive(true);
 		weightsDouble.Tie(bForPlayer ? player.transform : nemesis.transform, bForPlayer);
 		// A second pick-up starts the time anew.
 		CancelInvoke("UntieBonusWeight");

@@ -8,6 +8,7 @@ public class A_WeightsDouble : A_Weight
 		transform.position		= _anchorPoint.position;
 		anchorPoint				= _anchorPoint;
 		bDoesBelongToPlayer		= _bDoesBelongToPlayer;
+		gameObject				.SetActive( true );
 		Activate();
 		
 		soundManager	.UnSilence();

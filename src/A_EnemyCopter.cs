@@ -168,12 +168,12 @@ public class A_EnemyCopter : A_BaseFlyingObject
 			return false;
 
 		// Captured before subtracting, so the defeat is reported only on a hit that takes health
-		// from above zero to below it.
+		// from above zero to zero or below.
 		bool bIsAlive = health > 0;
 
 		health -= iDmgBuffer;
 		
-		if(health < 0 && bIsAlive)
+		if(health <= 0 && bIsAlive)
 			gm.ReportNemesisDefeat();
 
 		print("Nemesis health: " + health);
@@ -188,8 +188,8 @@ public class A_EnemyCopter : A_BaseFlyingObject
 			hitParticle.Play(true);
 		}
 
-		// A beaten rival is still dazed first; once back in UNDECIDED it sees health below zero
-		// and runs.
+		// A beaten rival is still dazed first; once back in UNDECIDED it sees health at or below
+		// zero and runs.
 		ChangeState(States.STATE_DAZED);
 		return true;
 	}
@@ -215,7 +215,7 @@ public class A_EnemyCopter : A_BaseFlyingObject
 	{
 		// The defeat check comes first, so a beaten rival never goes after power-ups or the
 		// player.
-		if(health < 0)
+		if(health <= 0)
 		{
 			DontChasePlayer();
 			return;
@@ -291,7 +291,7 @@ public class A_EnemyCopter : A_BaseFlyingObject
 			return;
 		}
 
-		FlyToDestination(-player.transform.position);
+		FlyToDestination(2 * transform.position - player.transform.position);
 
 		float fBuffer = DistanceFromPlayer();
 

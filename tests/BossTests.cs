@@ -43,7 +43,8 @@ public class BossTests : SceneTest
 		Assert.Contains("Nemesis health: ", Printed);
 		Assert.True(nemesis.health < 280);
 
-		gm.DamageNemesis(Vector3.right * 1000, true);
+		// A hit that leaves it at exactly zero beats it.
+		gm.DamageNemesis(Vector3.right * nemesis.health, true);
 		Assert.Equal(States.STATE_DAZED, nemesis.state);
 		Do("wait 10");
 		Assert.Equal(States.STATE_WAIT, nemesis.state);
@@ -70,6 +71,13 @@ public class BossTests : SceneTest
 		Assert.Equal(States.STATE_DAZED, nemesis.state);
 		Do("wait 1.5");
 		Assert.Equal(States.STATE_SWINGING, nemesis.state);
+
+		// Away from the middle of the world, backing off still leads away from the player.
+		Do("press 960 480", "move 1560 480", "release", "wait 1");
+		nemesis.transform.position = player.transform.position + Vector3.right * 3;
+		nemesis.state = States.STATE_UNAPPROACH_PLAYER;
+		Do("wait 0.1");
+		Assert.True(nemesis.transform.position.x > player.transform.position.x + 3);
 	}
 
 	[Fact]

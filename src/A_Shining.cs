@@ -14,7 +14,6 @@ public class A_Shining : MonoBehaviour
     public void StopShining()
     {
         bIsShining = false;
-        fCurrentScale = fMinScale;
     }
     public void StartShining()
     {

@@ -76,8 +76,9 @@ public class BossTests : SceneTest
 		Do("press 960 480", "move 1560 480", "release", "wait 1");
 		nemesis.transform.position = player.transform.position + Vector3.right * 3;
 		nemesis.state = States.STATE_UNAPPROACH_PLAYER;
+		float fX = nemesis.transform.position.x;
 		Do("wait 0.1");
-		Assert.True(nemesis.transform.position.x > player.transform.position.x + 3);
+		Assert.True(nemesis.transform.position.x > fX);
 	}
 
 	[Fact]

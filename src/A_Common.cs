@@ -33,12 +33,11 @@ public class A_Common : MonoBehaviour
 	public static Vector2 RotatePoint2D(Vector2 p, float rad)
 	{
 		var rotatedPoint = new Vector2();
-		// The names are swapped: cosV holds the sine. The result is a counterclockwise rotation,
-		// e.g. (1,0) by π/2 gives (0,1).
-		var cosV = Mathf.Sin( rad );
-		var sinV = Mathf.Cos( rad );
-		rotatedPoint.x = sinV * p.x - cosV * p.y;
-		rotatedPoint.y = cosV * p.x + sinV * p.y;
+		// A counterclockwise rotation, e.g. (1,0) by π/2 gives (0,1).
+		var sinV = Mathf.Sin( rad );
+		var cosV = Mathf.Cos( rad );
+		rotatedPoint.x = cosV * p.x - sinV * p.y;
+		rotatedPoint.y = sinV * p.x + cosV * p.y;
 		return rotatedPoint;
 	}
 

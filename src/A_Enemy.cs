@@ -176,9 +176,7 @@ public class A_Enemy : A_BaseFlyingObject
 
 	private void UpdateDestination(bool bIsDstPlayer = true)
 	{
-		Vector3 vDiff;
-		vDiff = (player.transform.position - transform.position).normalized;
-		vDestinationDir = vDiff;
+		vDestinationDir = (player.transform.position - transform.position).normalized;
 	}
 
 	protected void ChangeSpriteRotationByTarget(Vector3 vTarget, bool bOnlyFlip=false)
@@ -217,8 +215,7 @@ public class A_Enemy : A_BaseFlyingObject
 
 	private Vector2 RelativeSpeedBetweenWeight()
 	{
-		Vector3 vPlayerLanrevelSpeed = player.weight.vLanrevelSpeed;
-		return vLanrevelSpeed - vPlayerLanrevelSpeed;
+		return vLanrevelSpeed - player.weight.vLanrevelSpeed;
 	}
 
 	void OnCollisionEnter2D(Collision2D col)

@@ -97,11 +97,10 @@ public class A_EnemyColossus : A_BaseFlyingObject {
 	private void ChangeHangedRotation()
 	{
 		Quaternion qTemp = transform.rotation;
-		float fBufferAngle = qTemp.eulerAngles.z;
 
 		// The target angle swings between plus and minus fHangedRotationMaxAngle; a time factor of
 		// 5 gives one full sway about every 1.26 s.
-		fBufferAngle = fHangedRotationMaxAngle * Mathf.Sin(Time.time * fHangedRotationTimeFactor);
+		float fBufferAngle = fHangedRotationMaxAngle * Mathf.Sin(Time.time * fHangedRotationTimeFactor);
 
 		Quaternion qGoal = Quaternion.Euler(0, 0, fBufferAngle);
 		// The step is capped at 1 degree per call, so the body trails the sine target instead of
@@ -140,7 +139,7 @@ public class A_EnemyColossus : A_BaseFlyingObject {
 		int iDmgBuffer = (int)vDmg.magnitude;
 		
 		print("Damage: " + iDmgBuffer);
-		health -= (int)iDmgBuffer;
+		health -= iDmgBuffer;
 
 		gm.IncreaseScore(iDmgBuffer);
 
@@ -166,19 +165,15 @@ public class A_EnemyColossus : A_BaseFlyingObject {
 
 		vDiff = Vector3.ClampMagnitude(vDiff, fClamp);
 		
-		Vector3 vBuffer = LimitedPosition(transform.position + vDiff);
-		
-		transform.position = vBuffer;
+		transform.position = LimitedPosition(transform.position + vDiff);
 	}
 
 	private Vector3 LimitedPosition(Vector3 vDesiredPos)
 	{
-		Vector3 vBuffer = vDesiredPos;
+		if(vDesiredPos.y < 2)
+			vDesiredPos.y = 2;
 
-		if(vBuffer.y < 2)
-			vBuffer.y = 2;
-
-		return vBuffer;
+		return vDesiredPos;
 	}
 
 	private float fActivationTime;

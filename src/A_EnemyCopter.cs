@@ -320,7 +320,7 @@ public class A_EnemyCopter : A_BaseFlyingObject
 
 		// The tangent is the radial direction turned 90 degrees, flipped by bIsWeightClockwise,
 		// and it pushes the weight with 25 units of force every fixed step.
-		Vector2 vRadial = (Vector2)(transform.position - weight.transform.position);
+		Vector2 vRadial = transform.position - weight.transform.position;
 		vRadial.Normalize();
 
 		Vector2 vTangentialForce = new Vector2();
@@ -344,10 +344,10 @@ public class A_EnemyCopter : A_BaseFlyingObject
 
 	private Vector3 EstimatedPowerupPosWhenWeReachIt(Vector3 vCurrentPowerupPos)
 	{
-		Vector2 vStart = (Vector2)vCurrentPowerupPos;
+		Vector2 vStart = vCurrentPowerupPos;
 		// The power-up's path is taken as a segment from where it is to where its velocity carries
 		// it in 10 time units.
-		Vector2 vEnd = (Vector2)(vCurrentPowerupPos + gm.powerupManager.VelocityOfCurrentPowerUp() * 10);
+		Vector2 vEnd = vCurrentPowerupPos + gm.powerupManager.VelocityOfCurrentPowerUp() * 10;
 
 		Debug.DrawLine(vStart, vEnd, Color.red);
 
@@ -442,19 +442,15 @@ public class A_EnemyCopter : A_BaseFlyingObject
 		
 		vDiff = Vector3.ClampMagnitude(vDiff, fClamp);
 		
-		Vector3 vBuffer = LimitedPosition(transform.position + vDiff);
-		
-		transform.position = vBuffer;
+		transform.position = LimitedPosition(transform.position + vDiff);
 	}
 
 	private Vector3 LimitedPosition(Vector3 vDesiredPos)
 	{
-		Vector3 vBuffer = vDesiredPos;
+		if(vDesiredPos.y < 2f)
+			vDesiredPos.y = 2f;
 
-		if(vBuffer.y < 2f)
-			vBuffer.y = 2f;
-
-		return vBuffer;
+		return vDesiredPos;
 	}
 
 	private void CircularFly()

@@ -352,15 +352,15 @@ public class A_EnemyCopter : A_BaseFlyingObject
 		Debug.DrawLine(vStart, vEnd, Color.red);
 
 		
-		Vector2 vPointForShowMustGoOn = A_Common.getProjectionPointWithinBounds(transform.position, vStart, vEnd);
+		Vector2 vClosestPointOnPath = A_Common.getProjectionPointWithinBounds(transform.position, vStart, vEnd);
 		
 		// When the nearest point on that path is within 0.4, it heads for the power-up itself.
-		if(Vector2.Distance(vPointForShowMustGoOn, transform.position) < 0.4f)
+		if(Vector2.Distance(vClosestPointOnPath, transform.position) < 0.4f)
 			return vCurrentPowerupPos;
 
-		Debug.DrawLine(transform.position, vPointForShowMustGoOn, Color.green);
+		Debug.DrawLine(transform.position, vClosestPointOnPath, Color.green);
 		
-		return vPointForShowMustGoOn;
+		return vClosestPointOnPath;
 	}
 
 	private void HandleStatePowerUp()

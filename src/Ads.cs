@@ -1,6 +1,3 @@
-/// <summary>
-/// Members count up from zero, so JANUARY is 0 and DECEMBER 11.
-/// </summary>
 public enum AdGender
 {
 	UNKNOWN,
@@ -8,6 +5,9 @@ public enum AdGender
 	FEMALE,
 }
 
+/// <summary>
+/// Members count up from zero, so JANUARY is 0 and DECEMBER 11.
+/// </summary>
 public enum AdMonth
 {
 	JANUARY,
